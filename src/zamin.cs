@@ -21,6 +21,7 @@ public class zamin : MonoBehaviour
         {
             run=true;
             zaminmngr.GetComponent<zaminmngr>().buildit(); 
+            boom();
         }
     }
     public void boom()

@@ -359,7 +359,7 @@ public class zaminmngr : MonoBehaviour
 
     public void watchvideo()
     {
-        
+        GetComponent<tapseelwork>().chknetforvideo();
     }
 
     /// <summary>
