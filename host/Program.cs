@@ -17,7 +17,11 @@ public static class Program
         Engine.Frame();
         Console.WriteLine(Help);
         string line;
-        while (!Engine.quit && (line = Console.ReadLine()) != null) Command(line);
+        while (!Engine.quit && (line = Console.ReadLine()) != null)
+        {
+            try { Command(line); }
+            catch (Exception e) { Console.WriteLine("cannot do \"" + line + "\": " + e.Message); }
+        }
     }
 
     public static void Command(string line)

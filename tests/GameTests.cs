@@ -53,11 +53,16 @@ public class GameTests : Play
         Z.crtdefender();
         Assert.Equal(new[] { 1.5f, -1.5f }, All<defender>().Select(d => d.transform.position.x));
         Assert.All(All<defender>(), d => Assert.True(d.layi));
-        Z.crtdefender();
-        defender next = All<defender>().Last();
-        Assert.Equal(-1.5f, next.transform.position.x);
-        Assert.InRange(Z.i, 0, 1);
-        Assert.False(Z.icreatelayi);
+        for (int n = 0; n < 10; n++)
+        {
+            float lane = Z.j == 0 ? 1.5f : -1.5f;
+            Z.crtdefender();
+            Assert.Equal(lane, All<defender>().Last().transform.position.x);
+            Assert.InRange(Z.i, 0, 1);
+            Assert.False(Z.icreatelayi);
+            Z.nmdefencer = 20;
+            Z.crtdefender();
+        }
         for (int n = 0; n < 60; n++) Z.crtdefender();
         Assert.All(All<defender>().Where(d => d.name == "defender3(Clone)"), d => Assert.Equal(1, new[] { d.istackler, d.stand, d.layi }.Count(b => b)));
     }
@@ -66,7 +71,7 @@ public class GameTests : Play
     public void Oxiadd_adds_7_up_to_100()
     {
         InGame();
-        foreach (var (before, after) in new[] { (50f, 57f), (93f, 100f), (95f, 100f) })
+        foreach (var (before, after) in new[] { (50f, 57f), (93f, 100f), (94f, 100f) })
         {
             Z.oxicnt = before;
             Z.oxiadd();

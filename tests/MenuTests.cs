@@ -191,11 +191,11 @@ public class MenuTests : Play
         Assert.Equal("7", M.rotbetxt.text);
         Assert.Equal(193 / 255f, M.bgpanlesscor[6].GetComponent<Image>().color.r, 3);
         Device();
-        Registered("ninth", best: 0);
+        Registered("eighth", best: 12);
         Do("wait 0.05");
-        Assert.Equal("9", M.rotbetxt.text);
+        Assert.Equal("8", M.rotbetxt.text);
         Assert.All(M.bgpanlesscor, row => Assert.Equal(1f, row.GetComponent<Image>().color.r));
-        Assert.Equal("ninth", M.users[0].text);
+        Assert.Equal("eighth", M.users[0].text);
     }
 
     [Fact]
