@@ -71,9 +71,10 @@ public static class Program
         if (g.GetComponent<Slider>() is Slider s) parts.Add(string.Format(CultureInfo.InvariantCulture, "slider {0:0.00}", s.value));
         if (g.GetComponent<InputField>() is InputField f) parts.Add("field \"" + f.text + "\"");
         if (g.GetComponent<Button>() is Button b) parts.Add(b.interactable ? "button" : "button, not interactable");
-        if (g.GetComponent<Collider>() != null) parts.Add("at " + g.transform.position);
+        bool world = g.GetComponent<Collider>() != null;
+        if (world) parts.Add("at " + g.transform.position);
         string name = g.name;
-        for (Transform p = g.transform.parent; p != null && g.GetComponent<Collider>() != null; p = p.parent) name = p.gameObject.name + "/" + name;
+        for (Transform p = g.transform.parent; p != null && world; p = p.parent) name = p.gameObject.name + "/" + name;
         if (parts.Count > 0) Console.WriteLine(name + ": " + string.Join(", ", parts));
     }
 }

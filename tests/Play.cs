@@ -39,13 +39,16 @@ public abstract class Play : IDisposable
         return app.Urls.First();
     }
 
-    protected static void Online(bool up, string server = null)
+    protected static void Online(bool up, string server = null) =>
+        HttpClient.DefaultProxy = new WebProxy(up ? server ?? Server : Closed());
+
+    // An address on this machine where nothing listens.
+    static string Closed()
     {
-        var closed = new TcpListener(IPAddress.Loopback, 0);
-        closed.Start();
-        string dead = "http://" + closed.LocalEndpoint;
-        closed.Stop();
-        HttpClient.DefaultProxy = new WebProxy(up ? server ?? Server : dead);
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        listener.Stop();
+        return "http://" + listener.LocalEndpoint;
     }
 
     protected static void News(string text) => File.WriteAllText(NewsFile, text);

@@ -136,12 +136,7 @@ namespace UnityEngine
         {
             bool received = false;
             foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray())
-            {
-                MethodInfo m = Engine.method(b.GetType(), methodName);
-                if (m == null) continue;
-                received = true;
-                m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value });
-            }
+                received |= Engine.send(b, methodName, value);
             if (!received) Debug.Log("SendMessage " + methodName + " has no receiver!");
         }
     }
@@ -208,7 +203,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName, object value = null)
         {
             MethodInfo m = Engine.method(GetType(), methodName);
-            return start((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), methodName);
+            return start((IEnumerator)Engine.call(this, m, value), methodName);
         }
 
         Coroutine start(IEnumerator routine, string byname)

@@ -21,14 +21,14 @@ namespace UnityEngine
         // When two colliders start to overlap, OnTriggerEnter goes to the behaviours on each side.
         internal static void touch()
         {
-            Collider[] all = live().ToArray();
+            var all = live().Select(c => (c, lo: c.min, hi: c.max)).ToArray();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Length; i++)
                 for (int k = i + 1; k < all.Length; k++)
                 {
-                    Collider a = all[i], b = all[k];
-                    if (a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y && a.min.z < b.max.z && b.min.z < a.max.z)
-                        now.Add((a, b));
+                    var (a, b) = (all[i], all[k]);
+                    if (a.lo.x < b.hi.x && b.lo.x < a.hi.x && a.lo.y < b.hi.y && b.lo.y < a.hi.y && a.lo.z < b.hi.z && b.lo.z < a.hi.z)
+                        now.Add((a.c, b.c));
                 }
             foreach (var (a, b) in now.Where(p => !contacts.Contains(p)).ToArray())
             {
