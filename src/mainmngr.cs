@@ -95,7 +95,7 @@ public class mainmngr : MonoBehaviour
         // The running message animation is stopped by name so a new message restarts the shrink
         // from 120.
         StopCoroutine("showmsgenum");
-        StartCoroutine(showmsgenum(mymsg));
+        StartCoroutine("showmsgenum", mymsg);
     }
 
     IEnumerator showmsgenum(string mysmg)

@@ -94,6 +94,20 @@ public class MenuTests : Play
     }
 
     [Fact]
+    public void A_second_message_restarts_and_runs_its_full_time()
+    {
+        Registered();
+        Do("click nextbtn", "click play", "wait 0.5", "click play");
+        Assert.Equal(120, M.msg2.fontSize);
+        Do("wait 0.2");
+        Assert.InRange(M.msg2.fontSize, 90, 100);
+        Do("wait 0.4");
+        Assert.NotEqual("", Text("msg2"));
+        Do("wait 0.5");
+        Assert.Equal("", Text("msg2"));
+    }
+
+    [Fact]
     public void M5_level_and_purchases_unlock_characters()
     {
         PlayerPrefs.SetInt("karimi", 1);
