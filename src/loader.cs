@@ -11,15 +11,16 @@ public int sc;
 	// Use this for initialization
 	void Start () {
         // Only one loader is kept across scenes. A new copy takes over tapsellrun from the old one
-        // found by name, then destroys it.
+        // found by type, as a lookup by name may return the new copy itself, then destroys it.
         DontDestroyOnLoad(gameObject);
-        if (GameObject.Find("loader") != gameObject)
+        loader old = System.Array.Find(FindObjectsOfType<loader>(), l => l != this);
+        if (old != null)
         {
-            if (GameObject.Find("loader").GetComponent<loader>().tapsellrun == true)
+            if (old.tapsellrun == true)
             {
                 tapsellrun = true;
             }
-            Destroy(GameObject.Find("loader"));
+            Destroy(old.gameObject);
         }
 	}
 	

@@ -202,9 +202,9 @@ public class mainmngr : MonoBehaviour
         string tarikh = System.DateTime.Now.ToString();
         // The device ID identifies the player on the server.
         string system = SystemInfo.deviceUniqueIdentifier;
-        string name = PlayerPrefs.GetString("name");
-        // This sends the name still stored locally, not the one in the field. The stored name
-        // changes only after the request succeeds.
+        string name = inpname.text;
+        // This sends the new name from the field. The stored name changes only after the request
+        // succeeds.
         string url = "http://scores.example/drible.php?stuff=chkuser&system=" + system + "&name=" + WWW.EscapeURL(Fa.faConvert(name)) + "&tarikhsabt=" + WWW.EscapeURL(tarikh) + "&lastonline=" + WWW.EscapeURL(tarikh) + "&score=" + PlayerPrefs.GetInt("bestnmdribled") + "&level=" + PlayerPrefs.GetInt("level");
         WWW www = new WWW(url);
         yield return www;
@@ -539,7 +539,7 @@ public class mainmngr : MonoBehaviour
         // The same chkuser request reports this player's best score and level, and returns the
         // ranking table.
         string url = "http://scores.example/drible.php?stuff=chkuser&system=" + system + "&name=" + WWW.EscapeURL(Fa.faConvert(name)) + "&tarikhsabt=" + WWW.EscapeURL(mynow) + "&lastonline=" + WWW.EscapeURL(mynow) + "&score=" + PlayerPrefs.GetInt("bestnmdribled") + "&level=" + PlayerPrefs.GetInt("level");
-        WWW www = new WWW(url);
+        using WWW www = new WWW(url);
         yield return www;
 
         if (www.error == null)
@@ -561,7 +561,7 @@ public class mainmngr : MonoBehaviour
     {
         string system = SystemInfo.deviceUniqueIdentifier;
         string url = "http://scores.example/drible.php?stuff=chkrotbe&system=" + system;
-        UnityWebRequest www = UnityWebRequest.Get(url);
+        using UnityWebRequest www = UnityWebRequest.Get(url);
         yield return www.SendWebRequest();
 
         if (www.error == null)
@@ -603,7 +603,7 @@ public class mainmngr : MonoBehaviour
         // A request to a public site checks the connection before the score calls. On failure, the
         // retry button is shown.
         string url = "http://google.com";
-        UnityWebRequest www = UnityWebRequest.Get(url);
+        using UnityWebRequest www = UnityWebRequest.Get(url);
         yield return www.SendWebRequest();
 
         if (www.error == null)

@@ -25,7 +25,7 @@ public class news_alert : MonoBehaviour
          string deviceID = SystemInfo.deviceUniqueIdentifier;
         string up = "http://drarovan.example/news.php?stuff=havenews&sckey=" + keyc + "&system=" + deviceID;
 
-        WWW w = new WWW(up);
+        using WWW w = new WWW(up);
         yield return w;
         if (w.error == null)
         {
@@ -46,7 +46,7 @@ public class news_alert : MonoBehaviour
                     txt_nm_alert.text ="1";
                     btn_alert_news.SetActive(true);
                     txt.text = richand[1];
-                    if (richand[2] != "nolink")
+                    if (richand[2] != "nolink" && weblink(richand[2]))
                     {
                     link=richand[2];
                         btn_link.SetActive(true);
@@ -58,7 +58,7 @@ public class news_alert : MonoBehaviour
                     txt_nm_alert.text =string.Empty;
                     btn_alert_news.SetActive(true);
                         txt.text=richand[1];
-                        if (richand[2] != "nolink")
+                        if (richand[2] != "nolink" && weblink(richand[2]))
                     {
                          link=richand[2];
                             btn_link.SetActive(true);
@@ -81,6 +81,11 @@ public class news_alert : MonoBehaviour
 
 
    
+    // Only a web link from the news reply is kept and opened.
+    static bool weblink(string s)
+    {
+        return s.StartsWith("https://", System.StringComparison.Ordinal) || s.StartsWith("http://", System.StringComparison.Ordinal);
+    }
 
     public void open_url()
     {   

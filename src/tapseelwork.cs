@@ -216,7 +216,7 @@ public class tapseelwork : MonoBehaviour
     IEnumerator internetdare()
     {
         string url = "http://www.google.com";
-        WWW www = new WWW(url);
+        using WWW www = new WWW(url);
         yield return www;
         if (www.error == null&& !inter)
         {
@@ -235,7 +235,7 @@ public class tapseelwork : MonoBehaviour
         IEnumerator netvideo()
     {
         string url = "http://www.google.com";
-        WWW www = new WWW(url);
+        using WWW www = new WWW(url);
         prizevideo.interactable=false;
         yield return www;
         if (www.error == null)

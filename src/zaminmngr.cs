@@ -363,8 +363,8 @@ public class zaminmngr : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the delayed fall path calls youlose, which saves the best score and refreshes the
-    /// level.
+    /// Both paths call youlose, which saves the best score and refreshes the level; the fall path
+    /// after a delay.
     /// </summary>
     public void loosegame(bool withfall)
     {
@@ -377,6 +377,7 @@ public class zaminmngr : MonoBehaviour
         {
             loose = true;
             loosemenu.SetActive(true);
+            youlose();
             Time.timeScale = 0f;
         }
     }

@@ -147,7 +147,7 @@ public class GameTests : Play
         Z.oxicnt = 1f;
         Do("wait 0.3");
         Assert.True(Shown("loosemenu") && Time.timeScale == 0f);
-        Assert.Equal(0, PlayerPrefs.GetInt("bestnmdribled"));
+        Assert.Equal(3, PlayerPrefs.GetInt("bestnmdribled"));
     }
 
     [Fact]

@@ -247,7 +247,7 @@ public class MenuTests : Play
     public void News_alert_branches_by_count_and_retries_a_failed_request()
     {
         PlayerPrefs.SetInt("nmnewsalert", 3);
-        foreach (var (text, shown, mark) in new[] { ("3*same*nolink*x", true, ""), ("2*older*nolink*x", false, ""), ("no", false, ""), ("4*ours*nolink*" + Application.identifier, false, "") })
+        foreach (var (text, shown, mark) in new[] { ("3*same*nolink*x", true, ""), ("3*same*see the store*x", true, ""), ("4*newer*see the store*x", true, "1"), ("2*older*nolink*x", false, ""), ("no", false, ""), ("4*ours*nolink*" + Application.identifier, false, "") })
         {
             News(text);
             Registered();

@@ -38,6 +38,9 @@ namespace UnityEngine
             return null;
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+
         // Copies the whole hierarchy with the serialized field values of its components; references
         // to objects inside the original point at their copies.
         public static T Instantiate<T>(T original) where T : Object

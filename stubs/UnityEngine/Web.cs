@@ -33,7 +33,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         public string text { get; }
         public string error { get; }
@@ -54,6 +54,9 @@ namespace UnityEngine
         }
 
         public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
+
+        // Nothing native is held here.
+        public void Dispose() { }
     }
 }
 
@@ -66,7 +69,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         readonly string url;
         public string error { get; private set; }
@@ -83,6 +86,8 @@ namespace UnityEngine.Networking
             error = e;
             return new UnityWebRequestAsyncOperation { isDone = true, progress = 1f };
         }
+
+        public void Dispose() { }
     }
 }
 
