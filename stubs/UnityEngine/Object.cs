@@ -31,12 +31,7 @@ namespace UnityEngine
             Engine.persistent.Add(go.transform.root.gameObject);
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in Engine.objects)
-                if (go.activeInHierarchy && go.GetComponent<T>() is T found) return found;
-            return null;
-        }
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
         public static T[] FindObjectsOfType<T>() where T : Object =>
             Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
